@@ -7,6 +7,9 @@ using UnityEngine;
 
 public static class Levels
 {
+	// The score server's address, to which GameManager's URLs are pointed: scheme, host and port replaced.
+	public static string server = "http://localhost:8765";
+
 	public static void Start()
 	{
 		Engine.levels = new[] { "Title", "Infinite" };
@@ -56,10 +59,15 @@ public static class Levels
 		return mesh;
 	}
 
+	static string OnServer(string url) => server.TrimEnd('/') + url.Substring(url.IndexOf('/', url.IndexOf("//") + 2));
+
 	static void Title()
 	{
 		GameObject highScore = Make("HighScore", 0.0f, 0.0f, null, typeof(HighScore), typeof(GameManager), typeof(AudioSource));
 		highScore.audio.clip = Clips("HighScore")[0];
+		GameManager manager = highScore.GetComponent<GameManager>();
+		manager.getScoreUrl = OnServer(manager.getScoreUrl);
+		manager.sendScoreUrl = OnServer(manager.sendScoreUrl);
 		Make("Main Camera", 0.0f, 0.0f, null, typeof(Camera)).tag = "MainCamera";
 
 		foreach ((string name, float y, ButtonHover.ButtonType type) in new[] { ("Play", 1.0f, ButtonHover.ButtonType.PlayButton), ("Quit", -1.0f, ButtonHover.ButtonType.QuitButton) })

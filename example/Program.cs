@@ -1,5 +1,5 @@
 // The host's part: starts the game on Title and runs it on typed commands, one a line (see README.md);
-// `show` prints the screen.
+// `show` prints the screen. Its one argument is the score server's address.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -7,6 +7,8 @@ using System.Linq;
 using UnityEngine;
 
 CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
+if (args.Length > 0)
+	Levels.server = args[0];
 Levels.Start();
 string line;
 while (!Application.quit && (line = Console.ReadLine()) != null)

@@ -9,8 +9,8 @@ public class GameManager : MonoBehaviour {
 	
     private string secretKey = "SECRET_KEY_PLACEHOLDER"; 
     
-    private string sendScoreUrl = "http://scores.example/gaslight_wiener/sendscore.php?"; 
-    private string getScoreUrl = "http://scores.example/gaslight_wiener/getscore.php";
+    public string sendScoreUrl = "http://scores.example/gaslight_wiener/sendscore.php?"; 
+    public string getScoreUrl = "http://scores.example/gaslight_wiener/getscore.php";
     
     public string scoreSendStatus = "not sent";
 
