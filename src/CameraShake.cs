@@ -30,5 +30,6 @@ public class CameraShake : MonoBehaviour {
 	
 	public void Shake()
 	{
+		m_shakeVelocity = 30.0f;
 	}
 }

@@ -207,4 +207,41 @@ public class PlayTests
 		Assert.Equal(0.45f, Time().GetMusicTimeScale(), 0.001f);
 		Assert.Equal(0.05f * 1.06f, Game.Get<AudioSource>("Music").volume, 0.001f);
 	}
+
+	[Fact]
+	public void BananasAndTheMonkeyComeAndACaughtBananaSlimsShakesTheCameraAndSendsTheRing()
+	{
+		PlayerMovement player = Game.Infinite();
+		BananaSpawner spawner = Game.Get<BananaSpawner>("BananaSpawner");
+		spawner.enabled = true;
+		spawner.m_cooldown = spawner.m_bossCooldown = 0.0f;
+		Engine.Frame();
+		Engine.Frame();
+		Assert.Equal(10.0f, spawner.m_cooldown, 0.1f);
+		Assert.Equal(25.0f, spawner.m_bossCooldown, 0.1f);
+		Monkey monkey = Game.Get<Monkey>("Monkey(Clone)");
+		Assert.Equal(Time().GetMusicTimeScale(), Game.Get<AudioSource>("Banana(Clone)").pitch);
+		Assert.Equal(Time().GetMusicTimeScale(), monkey.audio.pitch);
+		monkey.transform.position = new Vector3(11, -2, 0);
+		Game.Run(10);
+		Assert.Null(monkey.transform.FindChild("hand").FindChild("banana"));
+		Assert.Equal(2, Engine.roots.Count(g => g.name == "Banana(Clone)"));
+
+		player.m_fatness = 0.5f;
+		Enemy near = Game.Spawn<Enemy>(Game.EnemyPrefab(Enemy.EnemyType.EnemyHotdog), 3, 3);
+		Enemy far = Game.Spawn<Enemy>(Game.EnemyPrefab(Enemy.EnemyType.EnemyHamburger), 14, 0);
+		EnemyBullet shot = Game.Spawn<EnemyBullet>(near.m_ammo, -3, 3);
+		Game.Spawn<Banana>(spawner.m_banana, 0, 0);
+		Engine.Frame();
+		Engine.Frame();
+		Assert.Equal(0.3f, player.m_fatness, 0.01f);
+		Transform camera = GameObject.Find("Main Camera").transform;
+		Assert.True(camera.eulerAngles.y > 0);
+		Game.Run(2.5f);
+		Assert.False(near);
+		Assert.False(shot);
+		Assert.True(far);
+		Game.Run(8);
+		Assert.Equal(0.0f, camera.eulerAngles.y);
+	}
 }

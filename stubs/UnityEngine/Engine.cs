@@ -71,7 +71,7 @@ namespace UnityEngine
 
 		public static void Frame()
 		{
-			foreach (MonoBehaviour behaviour in Behaviours().Where(b => !b.started))
+			foreach (MonoBehaviour behaviour in Behaviours().Where(b => !b.started && b.enabled))
 			{
 				behaviour.started = true;
 				Send(behaviour, "Start");
