@@ -2,11 +2,9 @@
 // `show` prints the screen. Its one argument is the score server's address.
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
 using UnityEngine;
 
-CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
 if (args.Length > 0)
 	Levels.server = args[0];
 Levels.Start();

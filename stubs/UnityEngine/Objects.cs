@@ -57,7 +57,6 @@ namespace UnityEngine
 		public bool activeInHierarchy => activeSelf && (transform.parent is null || transform.parent.gameObject.activeInHierarchy);
 		public void SetActive(bool value) => activeSelf = value;
 
-		public T AddComponent<T>() where T : Component, new() => (T)Add(new T());
 		public T GetComponent<T>() where T : Component => components.OfType<T>().FirstOrDefault();
 		public AudioSource audio => GetComponent<AudioSource>();
 		public ParticleSystem particleSystem => GetComponent<ParticleSystem>();
