@@ -71,12 +71,13 @@ namespace UnityEngine
 
 		public static void Frame()
 		{
-			foreach (MonoBehaviour behaviour in Behaviours().Where(b => !b.started && b.enabled))
+			List<MonoBehaviour> behaviours = Behaviours();
+			foreach (MonoBehaviour behaviour in behaviours.Where(b => !b.started && b.enabled))
 			{
 				behaviour.started = true;
 				Send(behaviour, "Start");
 			}
-			List<MonoBehaviour> live = Behaviours().Where(b => b.started).ToList();
+			List<MonoBehaviour> live = behaviours.Where(b => b.started).ToList();
 			foreach (MonoBehaviour behaviour in live)
 				Send(behaviour, "FixedUpdate");
 			Physics();
