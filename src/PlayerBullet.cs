@@ -46,6 +46,10 @@ public class PlayerBullet : MonoBehaviour {
 	/// </summary>
 	void OnTriggerEnter2D(Collider2D other){
 		//on hit
+		if(!other.transform.parent)
+		{
+			return;
+		}
 		Enemy my_enemy = other.transform.parent.GetComponent<Enemy>();
 		if(my_enemy != null)
 		{

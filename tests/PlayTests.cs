@@ -42,6 +42,11 @@ public class PlayTests
 		Game.MouseAt(-8, 0);
 		Engine.Frame();
 		Enemy pizza = Game.Spawn<Enemy>(Game.EnemyPrefab(Enemy.EnemyType.EnemyPizza), 0, -0.3f);
+		// A top-level object in the bullet's way, here an enemy bullet, is passed through without an error.
+		Game.Spawn<EnemyBullet>(pizza.m_ammo, -4, -0.3f);
+		System.IO.TextWriter stderr = Console.Error;
+		var log = new System.IO.StringWriter();
+		Console.SetError(log);
 		Input.SetButton(true);
 		Engine.Frame();
 		GameObject bullet = GameObject.Find("Bullet(Clone)");
@@ -57,6 +62,8 @@ public class PlayTests
 		for (int frame = 0; frame < 100 && bullet; frame++)
 			Engine.Frame();
 		Assert.False(bullet);
+		Console.SetError(stderr);
+		Assert.DoesNotContain("PlayerBullet", log.ToString());
 		Assert.Equal(2, pizza.m_health);
 		Assert.NotNull(GameObject.Find("HitExplosion(Clone)"));
 
