@@ -60,7 +60,7 @@ public class PlayerBullet : MonoBehaviour {
 			}
 			else
 			{
-				GameObject bullet_hit = (GameObject)Instantiate(m_hitExplosion, transform.position, Quaternion.identity);
+				Instantiate(m_hitExplosion, transform.position, Quaternion.identity);
 			}
 			Destroy(gameObject);
 		}

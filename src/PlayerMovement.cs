@@ -57,7 +57,7 @@ public class PlayerMovement : MonoBehaviour {
 		if(m_wantsToShoot || Input.GetMouseButton(0)){
 			if(m_cooldown <= 0.0f) {
 				m_ammo.GetComponent<PlayerBullet>().m_launchEffect.audio.volume = 0.6f;
-				GameObject my_bullet = (GameObject)Instantiate(m_ammo, transform.FindChild("gun").position, Quaternion.identity);
+				Instantiate(m_ammo, transform.FindChild("gun").position, Quaternion.identity);
 				m_cooldown = m_maxCooldown;
 				m_wantsToShoot = false;
 			}
