@@ -61,7 +61,7 @@ public class OnlineHighScores : MonoBehaviour {
 			string name = score_list[i-1];
 			string score = score_list[i];
 			// Score line i belongs to entry i/2, for example i = 31 gives rank 16.
-			string rank = ((int)(i/2) + 1).ToString();
+			string rank = (i/2 + 1).ToString();
 			Debug.Log("Rank '" + rank + "' name '" + name + "' score '" + score + "'");
 			
 			// Each entry sits 0.4 below the last because i steps by 2.
