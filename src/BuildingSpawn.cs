@@ -46,8 +46,8 @@ public class BuildingSpawn : MonoBehaviour {
 		
 		if(last_building_end_pos < 15.0f)
 		{
-			GameObject gameObject = Instantiate(m_buildings[Random.Range(0, m_buildings.Length)], new Vector3(last_building_end_pos, 0.0f, 0.0f), Quaternion.identity) as GameObject;
-			gameObject.transform.parent = transform;
+			GameObject building = Instantiate(m_buildings[Random.Range(0, m_buildings.Length)], new Vector3(last_building_end_pos, 0.0f, 0.0f), Quaternion.identity) as GameObject;
+			building.transform.parent = transform;
 		}
 	}
 }

@@ -139,9 +139,9 @@ public class Enemy : MonoBehaviour {
 					
 					for(int i=0; i<4; i++)
 					{
-						GameObject gameObject = Instantiate(m_ammo, transform.position + new Vector3(-1.0f, i * 1.0f - 1.5f, 0.0f), Quaternion.identity) as GameObject;
+						GameObject bullet = Instantiate(m_ammo, transform.position + new Vector3(-1.0f, i * 1.0f - 1.5f, 0.0f), Quaternion.identity) as GameObject;
 						
-						gameObject.GetComponent<EnemyBullet>().m_movementDirection = (m_player.transform.position - transform.position).normalized;
+						bullet.GetComponent<EnemyBullet>().m_movementDirection = (m_player.transform.position - transform.position).normalized;
 					}
 				
 					m_cooldown += m_maxCooldown;

@@ -65,9 +65,9 @@ public class FogSpawn : MonoBehaviour {
 		
 		if(last_building_end_pos < 15.0f)
 		{
-			GameObject gameObject = Instantiate(m_buildings[Random.Range(0, m_buildings.Length)], new Vector3(last_building_end_pos, 0.0f, 0.0f), Quaternion.identity) as GameObject;
+			GameObject fog = Instantiate(m_buildings[Random.Range(0, m_buildings.Length)], new Vector3(last_building_end_pos, 0.0f, 0.0f), Quaternion.identity) as GameObject;
 			
-			gameObject.transform.parent = transform;
+			fog.transform.parent = transform;
 		}
 	}
 }
