@@ -23,17 +23,17 @@ public class FogSpawn : MonoBehaviour {
 		
 		float last_building_end_pos = -15.0f;
 		
-		float speed_first_pos = 99.0f;
-		int speed_first_transform_idx = -1;
+		float leftmost_pos = 99.0f;
+		int leftmost_transform_idx = -1;
 		
 		for(int i=0; i<transform.childCount; i++)
 		{
 			Transform child = transform.GetChild(i);
 			
-			if(child.transform.position.x < speed_first_pos)
+			if(child.transform.position.x < leftmost_pos)
 			{
-				speed_first_pos = child.transform.position.x;
-				speed_first_transform_idx = i;
+				leftmost_pos = child.transform.position.x;
+				leftmost_transform_idx = i;
 			}
 		}
 		
@@ -47,9 +47,9 @@ public class FogSpawn : MonoBehaviour {
 				image_x_length = child.GetComponent<SpriteRenderer>().sprite.bounds.size.x;
 			float building_end_pos = child.transform.position.x + image_x_length;
 			
-			if(i != speed_first_transform_idx)
+			if(i != leftmost_transform_idx)
 			{
-				child.transform.position = new Vector3(speed_first_pos + image_x_length - speedMult, 0.0f, 0.0f);
+				child.transform.position = new Vector3(leftmost_pos + image_x_length - speedMult, 0.0f, 0.0f);
 			}
 			
 			if(building_end_pos > last_building_end_pos)
